@@ -1,0 +1,11 @@
+using Helper.Models;
+
+namespace Helper
+{
+    /// <summary>
+    /// Empty class with no members.
+    /// </summary>
+    public class FaceBookHelper
+    {
+    }
+}
