@@ -57,7 +57,7 @@ namespace Helper
                 }
             }
             if (hasMaxLength)
-                return this.DataType = this.DataType + '(' + this.MaxLength + ')';
+                return this.DataType + '(' + this.MaxLength + ')';
             else
                 return this.DataType;
         }

@@ -366,9 +366,22 @@ namespace Helper
 
             }
         }
+        /// <summary>
+        /// The running balance up to this row: the balance brought forward (row 0) plus debits less
+        /// credits.
+        /// </summary>
         string CalculateBalance(int itemIndex)
         {
-            return "";
+            var transactions = ((FeesStatementModel)workObject).Transactions;
+            decimal balance = transactions[0].TransactionAmt;
+            for (int i = 1; i <= itemIndex; i++)
+            {
+                if ((int)transactions[i].TransactionType == 0)
+                    balance += transactions[i].TransactionAmt;
+                if (transactions[i].TransactionType == TransactionTypes.Credit)
+                    balance -= transactions[i].TransactionAmt;
+            }
+            return balance.ToString("N2");
         }
 
         /// <summary>
