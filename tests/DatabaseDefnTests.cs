@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -56,6 +57,20 @@ namespace Tests
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void ShippedDefinitionHoldsTheTablesTheProgramReads()
+        {
+            var defn = DatabaseDefn.DeSerializeObject(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DbDefn.xml"));
+
+            Assert.Equal("DALSALIO", defn.NameOfDatabase);
+            Assert.Equal(new[] { "User", "Institution" }, defn.SchemasDefinition);
+            Assert.Equal(new[] { "User.Users:UserID", "Institution.Student:StudentID" },
+                defn.TablesDefinition.Select(t => t.Schema + "." + t.NameOfTable + ":" + t.PrimaryKeyField));
+            string script = DatabaseScript.GetScript(defn);
+            Assert.Contains("CREATE TABLE [User].[Users](\r\n[UserID] [VARCHAR] (50) NOT NULL,", script);
+            Assert.Contains("CREATE TABLE [Institution].[Student](\r\n[StudentID] [INT] NOT NULL,\r\n[NameOfStudent] [VARCHAR] (50) NOT NULL,", script);
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using Helper.Printing;
 using Helper.Properties;
 using System.Windows.Input;
 using System.Xml.Serialization;

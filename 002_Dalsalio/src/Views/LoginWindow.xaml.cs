@@ -39,6 +39,7 @@ namespace Dalsalio.Views
 
             if (isValid)
             {
+                SetCurrentUserRole();
                 // The main window is created and made the application's MainWindow before this one
                 // is hidden, so the app keeps a window to run on.
                 CreateMainWindow();
@@ -61,7 +62,7 @@ namespace Dalsalio.Views
         public static bool SetCurrentUserRole()
         {
             bool userHasAccess = DataAccessHelper.ExecuteNonQuery("SELECT UserID FROM [User].[Users] WHERE " );
-            ((App)Application.Current).SetUserRole(UserRoles.GENERAL);
+            ((App)Application.Current).SetUserRole(UserRoles.User);
             return userHasAccess;
         }
 

@@ -15,5 +15,18 @@ namespace Dalsalio.Views
             // Loads the layout from School.xaml; no data context is set here.
             InitializeComponent();
         }
+
+        private void menu_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The chosen page's view takes the menu's place until the back button clears the choice.
+            bool showPage = menu.SelectedItem != null;
+            menu.Visibility = showPage ? Visibility.Collapsed : Visibility.Visible;
+            page.Visibility = showPage ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        private void backButton_Click(object sender, RoutedEventArgs e)
+        {
+            menu.SelectedItem = null;
+        }
     }
 }
