@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
 using Helper;
 using Helper.Properties;
 using SqlServerStandIn;
@@ -50,6 +51,13 @@ namespace Tests
         {
             Assert.True(DatabaseDefn.CheckDefaultLogin());
             Assert.Equal(new[] { "USE [MASTER]" }, SqlServerStandInFactory.CommandsRun);
+        }
+
+        [Fact]
+        public async Task NameOfStudentIsLookedUpByParameter()
+        {
+            Assert.Null(await DataAccess.GetNameOfStudent(7));
+            Assert.Equal(new[] { "SELECT NameOfStudent FROM [Institution].[Student] WHERE StudentID = @studentID" }, SqlServerStandInFactory.CommandsRun);
         }
 
         [Fact]

@@ -89,12 +89,15 @@ namespace Helper
         /// </summary>
         public static string ExecuteScalar(string commandText, bool useDatabase = true)
         {
-            return ExecuteScalar(commandText, null, useDatabase);
+            return Run(commandText, useDatabase, null, command => command.ExecuteScalar()?.ToString());
         }
 
-        public static string ExecuteScalar(string commandText, IDictionary<string, object> parameters, bool useDatabase = true)
+        /// <summary>
+        /// The same on the application's database, with each value passed as a parameter.
+        /// </summary>
+        public static string ExecuteScalar(string commandText, IDictionary<string, object> parameters)
         {
-            return Run(commandText, useDatabase, parameters, command => command.ExecuteScalar()?.ToString());
+            return Run(commandText, true, parameters, command => command.ExecuteScalar()?.ToString());
         }
 
         /// <summary>
