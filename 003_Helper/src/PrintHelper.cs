@@ -376,7 +376,7 @@ namespace Helper
             decimal balance = transactions[0].TransactionAmt;
             for (int i = 1; i <= itemIndex; i++)
             {
-                if ((int)transactions[i].TransactionType == 0)
+                if (transactions[i].TransactionType == TransactionTypes.Debit)
                     balance += transactions[i].TransactionAmt;
                 if (transactions[i].TransactionType == TransactionTypes.Credit)
                     balance -= transactions[i].TransactionAmt;
