@@ -63,7 +63,7 @@ namespace Tests
         [Fact]
         public void RecreateDatabaseSendsEachScriptInOrder()
         {
-            var defn = new DatabaseDefn { NameOfDatabase = "SCHOOLDB" };
+            var defn = new DatabaseDefn { NameOfDatabase = "PRIMARYSCHOOL" };
             defn.SchemasDefinition.Add("Institution");
             defn.TablesDefinition.Add(new TableDefn("Institution", "Student", "1",
                 new ObservableCollection<ColumnDefn> { new ColumnDefn("StudentID", "INT", "NOT NULL", 4) }, "StudentID", new ObservableCollection<ConstraintDefn>()));
@@ -75,10 +75,20 @@ namespace Tests
             // The stand-in finds no database, so nothing is dropped.
             Assert.Equal(5, commands.Count);
             Assert.StartsWith("select name from sys.databases", commands[0]);
-            Assert.StartsWith("USE Master\r\nCREATE DATABASE [SCHOOLDB]", commands[1]);
-            Assert.Contains("CREATE SCHEMA [Institution]", commands[2]);
+            Assert.StartsWith("USE Master\r\nCREATE DATABASE [PRIMARYSCHOOL]", commands[1]);
+            Assert.StartsWith("USE PRIMARYSCHOOL\r\nEXEC PRIMARYSCHOOL..sp_executesql N'CREATE SCHEMA [Institution];'", commands[2]);
             Assert.Contains("CREATE TABLE [Institution].[Student]", commands[3]);
             Assert.Contains("CREATE PROCEDURE GetStudents", commands[4]);
+        }
+
+        [Fact]
+        public void RecreateDatabaseReportsAStepThatThrows()
+        {
+            var defn = new DatabaseDefn { NameOfDatabase = "SCHOOLDB" };
+            // A table whose columns were never set can't be scripted.
+            defn.TablesDefinition.Add(new TableDefn("Institution", "Student"));
+
+            Assert.False(DatabaseDefn.RecreateDatabase(defn));
         }
     }
 }

@@ -33,11 +33,23 @@ namespace Tests
                 Assert.Equal(new[] { "StudentID", "NameOfStudent" }, table.ColumnCollection.Select(c => c.ColumnName));
                 Assert.Equal("VARCHAR(50)", table.ColumnCollection[1].FullDataTypeName);
                 Assert.Equal("NameOfStudent", Assert.Single(table.ConstraintCollection).ColumnName);
+                // Reading it lets the file go.
+                File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             }
             finally
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void WritingIntoAMissingFolderThrows()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "DbDefn.xml");
+            var defn = new DatabaseDefn { NameOfDatabase = "SCHOOLDB" };
+
+            Assert.Throws<DirectoryNotFoundException>(() => defn.SerializeObject(path));
+            Assert.Throws<DirectoryNotFoundException>(() => DatabaseDefn.SerializeObject(path, typeof(DatabaseDefn), defn));
         }
 
         [Fact]

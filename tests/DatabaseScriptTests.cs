@@ -28,6 +28,7 @@ namespace Tests
             int table = script.IndexOf("USE SCHOOLDB\r\nCREATE TABLE [Institution].[Student]");
             int obj = script.IndexOf("CREATE PROCEDURE GetStudents");
             Assert.True(0 <= database && database < schema && schema < table && table < obj, script);
+            Assert.Contains("USE SCHOOLDB\r\nEXEC SCHOOLDB..sp_executesql N'CREATE SCHEMA [Institution];'", script);
             Assert.Contains("[StudentID] [INT] NOT NULL,", script);
             Assert.Contains("[NameOfStudent] [VARCHAR] (50) NOT NULL,", script);
             Assert.Contains("[Photo] [VARBINARY] (MAX) NULL,", script);

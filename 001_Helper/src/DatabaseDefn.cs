@@ -30,28 +30,21 @@ namespace Helper
 
         /// <summary>
         /// A blank path falls back to the new-schema path from settings; FileMode.Create truncates
-        /// an existing file and every error is swallowed.
+        /// an existing file and an error is thrown to the caller.
         /// </summary>
         public void SerializeObject(string path)
         {
             if (string.IsNullOrWhiteSpace(path))
                 path = Properties.Settings.Default.DBNewSchemaFilePath;
-            try
-            {
-                XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
-                FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
-                x.Serialize(stream, this);
-                stream.Flush();
-                stream.Close();
-            }
-            catch
-            {
-
-            }
+            XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
+            FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+            x.Serialize(stream, this);
+            stream.Flush();
+            stream.Close();
         }
         /// <summary>
-        /// Always writes to the default definition path and, unlike the other overloads, reports
-        /// failure by throwing a generic exception that hides the cause.
+        /// Always writes to the default definition path and reports failure by throwing a generic
+        /// exception that hides the cause.
         /// </summary>
         public void SerializeObject()
         {
@@ -72,18 +65,11 @@ namespace Helper
         {
             if (string.IsNullOrWhiteSpace(path))
                 path = Properties.Settings.Default.DBNewSchemaFilePath;
-            try
-            {
-                XmlSerializer x = new XmlSerializer(objectsType);
-                FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
-                x.Serialize(stream, instanceOfObject);
-                stream.Flush();
-                stream.Close();
-            }
-            catch
-            {
-
-            }
+            XmlSerializer x = new XmlSerializer(objectsType);
+            FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
+            x.Serialize(stream, instanceOfObject);
+            stream.Flush();
+            stream.Close();
         }
 
         /// <summary>
@@ -110,12 +96,12 @@ namespace Helper
             {
                 XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
 
-                // The stream is opened without being closed, so the file handle stays open until
-                // the stream is collected.
-                FileStream fileStream = new FileStream(filename, FileMode.Open);
-                DatabaseDefn dbDefnObject = (DatabaseDefn)x.Deserialize(CreateSafeXmlReader(fileStream));
+                using (FileStream fileStream = new FileStream(filename, FileMode.Open))
+                {
+                    DatabaseDefn dbDefnObject = (DatabaseDefn)x.Deserialize(CreateSafeXmlReader(fileStream));
 
-                return dbDefnObject;
+                    return dbDefnObject;
+                }
             }
             catch
             {
@@ -261,10 +247,9 @@ namespace Helper
         private static ObservableCollection<ColumnDefn> GetColumnsInTable(string tableNameWithoutSchema)
         {
             // Tables are filtered by name only, so same-named tables in different schemas
-            // contribute columns together; the join on system type id can also list a column once
-            // per type sharing that id.
+            // contribute columns together.
             string query = @"SELECT C.name AS ColumnName, P.name AS DataType,CASE c.is_nullable WHEN 1 THEN 'NULL' ELSE 'NOT NULL' END AS IsNullable,c.max_length as MaxLength "
-                + "FROM SYS.OBJECTS AS T   JOIN SYS.COLUMNS AS C ON T.OBJECT_ID = C.OBJECT_ID JOIN SYS.TYPES AS P ON C.SYSTEM_TYPE_ID = P.SYSTEM_TYPE_ID WHERE T.TYPE_DESC = 'USER_TABLE' AND T.name='"
+                + "FROM SYS.OBJECTS AS T   JOIN SYS.COLUMNS AS C ON T.OBJECT_ID = C.OBJECT_ID JOIN SYS.TYPES AS P ON C.USER_TYPE_ID = P.USER_TYPE_ID WHERE T.TYPE_DESC = 'USER_TABLE' AND T.name='"
                 + EscapeSqlLiteral(tableNameWithoutSchema) + "' ORDER BY c.column_id";
             DataTable columnsTable = DataAccessHelper.ExecuteNonQueryWithResultTable(query);
             ObservableCollection<ColumnDefn> allColumns = new ObservableCollection<ColumnDefn>();
@@ -319,8 +304,7 @@ namespace Helper
             try
             {
                 // Each step runs only while every earlier step returned true; an exception stops
-                // the sequence but the flag keeps its last value, so true can be returned after a
-                // thrown step.
+                // the sequence and reports failure.
                 if (CheckDB())
                     returnValue = returnValue && DataAccessHelper.ExecuteNonQuery(script1, false);
                 returnValue = returnValue && DataAccessHelper.ExecuteNonQuery(script, false);
@@ -333,7 +317,7 @@ namespace Helper
             }
             catch
             {
-
+                returnValue = false;
             }
             return returnValue;
         }
@@ -359,23 +343,16 @@ namespace Helper
         private static ObservableCollection<TableDefn> GetDatabaseTablesFromDb(string nameOfDB)
         {
             ObservableCollection<TableDefn> tabledefs = new ObservableCollection<TableDefn>();
-            try
+            // The database name is prefixed with USE unquoted, so a name needing brackets fails
+            // and the error is thrown to the caller.
+            string query = "USE " + nameOfDB + " select object_schema_name(object_id),name, object_id from sys.tables";
+            DataTable resultTable = DataAccessHelper.ExecuteNonQueryWithResultTable(query, false);
+            foreach (DataRow row in resultTable.Rows)
             {
-                // The database name is prefixed with USE unquoted, so a name needing brackets
-                // fails and the catch returns whatever tables were read so far, possibly none.
-                string query = "USE " + nameOfDB + " select object_schema_name(object_id),name, object_id from sys.tables";
-                DataTable resultTable = DataAccessHelper.ExecuteNonQueryWithResultTable(query, false);
-                foreach (DataRow row in resultTable.Rows)
-                {
-                    // Each table triggers separate column, key and constraint queries, which run
-                    // against the connection's current database rather than the USE target.
-                    tabledefs.Add(new TableDefn(row[0] as string, row[1] as string, row[2] as string, GetColumnsInTable(row[1] as string),
-                        GetTablePrimaryKey(row[1] as string, row[0] as string), GetTableConstraints(row[1] as string, row[0] as string)));
-                }
-            }
-            catch
-            {
-
+                // Each table triggers separate column, key and constraint queries, which run
+                // against the connection's current database rather than the USE target.
+                tabledefs.Add(new TableDefn(row[0] as string, row[1] as string, row[2].ToString(), GetColumnsInTable(row[1] as string),
+                    GetTablePrimaryKey(row[1] as string, row[0] as string), GetTableConstraints(row[1] as string, row[0] as string)));
             }
             return tabledefs;
         }
@@ -421,11 +398,11 @@ namespace Helper
             DataTable resultTable2 = DataAccessHelper.ExecuteNonQueryWithResultTable(query2, false);
             foreach (DataRow row in resultTable.Rows)
             {
-                objectDefs.Add(new ObjectDefn(row[0] as string, row[1] as string, row[2] as string, DatabaseObjectTypes.Function, row[3] as string));
+                objectDefs.Add(new ObjectDefn(row[0] as string, row[1] as string, row[2].ToString(), DatabaseObjectTypes.Function, row[3] as string));
             }
             foreach (DataRow row in resultTable2.Rows)
             {
-                objectDefs.Add(new ObjectDefn(row[0] as string, row[1] as string, row[2] as string, DatabaseObjectTypes.Procedure, row[3] as string));
+                objectDefs.Add(new ObjectDefn(row[0] as string, row[1] as string, row[2].ToString(), DatabaseObjectTypes.Procedure, row[3] as string));
             }
             return objectDefs;
         }
@@ -470,9 +447,6 @@ namespace Helper
                 flag = false;
                 foreach (var currTable in currentDefn.TablesDefinition)
                 {
-                    // The first pass alters matched tables; the second pass after creation repeats
-                    // the same comparison, so a table with new columns gets its alter script
-                    // executed twice.
                     if (newTable.NameOfTable.ToUpperInvariant() == currTable.NameOfTable.ToUpperInvariant())
                     {
                         flag = true;
@@ -497,6 +471,7 @@ namespace Helper
                         if (_newColumns.Count > 0)
                         {
                             string script = DatabaseScript.GetTablesAlterScript(currTable, newTable);
+                            RegistryHelper.StoreTemp(script);
                             DataAccessHelper.ExecuteNonQuery(script, true);
                         }
                     }
@@ -515,38 +490,6 @@ namespace Helper
 
                 MessageBox.Show(script);
                 DataAccessHelper.ExecuteNonQuery(script, true);
-            }
-
-            foreach (var newTable in newDefn.TablesDefinition)
-            {
-                foreach (var currTable in currentDefn.TablesDefinition)
-                {
-                    if (newTable.NameOfTable.ToUpperInvariant() == currTable.NameOfTable.ToUpperInvariant())
-                    {
-                        ObservableCollection<ColumnDefn> _newColumns = new ObservableCollection<ColumnDefn>();
-                        foreach (var col in newTable.ColumnCollection)
-                        {
-                            bool flag1 = false;
-                            foreach (var currCol in currTable.ColumnCollection)
-                            {
-                                if (col.ColumnName.ToUpperInvariant() == currCol.ColumnName.ToUpperInvariant())
-                                {
-                                    flag1 = true;
-                                }
-                            }
-                            if (!flag1)
-                            {
-                                _newColumns.Add(col);
-                            }
-                        }
-                        if (_newColumns.Count > 0)
-                        {
-                            string script = DatabaseScript.GetTablesAlterScript(currTable, newTable);
-                            RegistryHelper.StoreTemp(script);
-                            DataAccessHelper.ExecuteNonQuery(script, true);
-                        }
-                    }
-                }
             }
         }
         /// <summary>
@@ -613,7 +556,7 @@ namespace Helper
             {
                 using (var lm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view))
                 {
-                    RegistryKey instanceKey = lm.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Microsoft SQL Server\Instance Names\SQL", false);
+                    using (RegistryKey instanceKey = lm.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Microsoft SQL Server\Instance Names\SQL", false))
                     if (instanceKey != null)
                     {
                         var instanceNames = instanceKey.GetValueNames();
@@ -630,7 +573,7 @@ namespace Helper
             }
             using (var lm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view))
             {
-                RegistryKey instanceKey = lm.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", false);
+                using (RegistryKey instanceKey = lm.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", false))
                 if (instanceKey != null)
                 {
                     var instanceNames = instanceKey.GetValueNames();
@@ -660,7 +603,7 @@ namespace Helper
             {
                 using (var lm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view))
                 {
-                    RegistryKey instanceKey = lm.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Microsoft SQL Server\Instance Names\SQL", false);
+                    using (RegistryKey instanceKey = lm.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Microsoft SQL Server\Instance Names\SQL", false))
                     if (instanceKey != null)
                     {
                         var instanceNames = instanceKey.GetValueNames();
@@ -677,8 +620,7 @@ namespace Helper
             }
             using (var lm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view))
             {
-                RegistryKey instanceKey;
-                instanceKey = lm.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", false);
+                using (RegistryKey instanceKey = lm.OpenSubKey(@"SOFTWARE\Microsoft\Microsoft SQL Server\Instance Names\SQL", false))
                 if (instanceKey != null)
                 {
                     var instanceNames = instanceKey.GetValueNames();

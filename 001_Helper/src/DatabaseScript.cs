@@ -156,9 +156,9 @@ namespace Helper
             string strSchemaScript = "USE " + DatabaseName + "\r\n";
             foreach (string schema in schemaCollection)
             {
-                // The schema is created in the database named by the DBName setting, not the name
-                // given to GetScript.
-                strSchemaScript += "EXEC " + Settings.Default.DBName + "..sp_executesql N'CREATE SCHEMA [" + schema + "];'\r\n";
+                // The schema is created in the database the script opens with, the name given to
+                // GetScript.
+                strSchemaScript += "EXEC " + DatabaseName + "..sp_executesql N'CREATE SCHEMA [" + schema + "];'\r\n";
             }
             return strSchemaScript;
         }
@@ -211,6 +211,8 @@ namespace Helper
         }
         internal static string GetDBCreateScript(string database)
         {
+            // The schema, table and object scripts that follow run in the database created here.
+            DatabaseName = database;
             // Sizes are fixed: data 4096KB growing 1024KB, log 2048KB growing 10%. File paths come
             // from settings.
             return "USE Master\r\nCREATE DATABASE [" + database + "] ON PRIMARY( NAME = N'" + database + "', FILENAME = N'" + Settings.Default.DBFilePath + "',SIZE = 4096KB , FILEGROWTH = 1024KB )\r\nLOG ON( NAME = N'" + database + "_log', FILENAME = N'" + Settings.Default.DBLogFilePath + "',SIZE = 2048KB , FILEGROWTH = 10%)\r\n ALTER DATABASE [" + database + "] SET COMPATIBILITY_LEVEL = 80\r\nALTER DATABASE [" + database + "] SET AUTO_CLOSE ON\r\n";

@@ -45,8 +45,8 @@ namespace Helper
             // EndBatchWrite finishes the collator batch so the sequence read next contains the
             // written visual.
             visualsToXpsDocument.EndBatchWrite();
+            // The sequence loads its pages from the package when read, so the document stays open.
             System.Windows.Documents.FixedDocumentSequence fixedDocumentSequence = xpsDocument.GetFixedDocumentSequence();
-            xpsDocument.Close();
             return fixedDocumentSequence;
         }
 

@@ -94,6 +94,7 @@ namespace Helper.Controls {
         public void Dispose() {
             myVlcControl.Stop();
             VlcContext.CloseAll();
+            GC.SuppressFinalize( this );
         }
 
         private LibVlc.Media.States PlayerState {
@@ -122,8 +123,8 @@ namespace Helper.Controls {
 
         /// <summary> Starts playing the media source </summary>
         private void StartPlaying() {
-            // The Uri is converted to a string path for PathMedia; this throws if MediaSource is
-            // null, which OnClickPlay allows when no source was set.
+            // The Uri is converted to a string path for PathMedia; OnClickPlay calls this only once
+            // a source is set.
             myVlcControl.Media = new PathMedia( MediaSource.ToString() );
             // The duration is known only after VLC parses the media, so the label is filled from
             // the ParsedChanged event.
@@ -137,7 +138,8 @@ namespace Helper.Controls {
 
         private void OnClickPlay( object sender, RoutedEventArgs e ) {
             if( myVlcControl.Media == null ) {
-                StartPlaying();
+                if( MediaSource != null )
+                    StartPlaying();
             } else {
                 PlayOrPause();
             }
