@@ -1,6 +1,7 @@
 using Helper;
 using Helper.Controls;
 using System;
+using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using System.Windows;
@@ -61,7 +62,8 @@ namespace Dalsalio.Views
         /// <returns></returns>
         public static bool SetCurrentUserRole()
         {
-            bool userHasAccess = DataAccessHelper.ExecuteNonQuery("SELECT UserID FROM [User].[Users] WHERE " );
+            bool userHasAccess = DataAccessHelper.ExecuteScalar("SELECT UserID FROM [User].[Users] WHERE UserID = @userID",
+                new Dictionary<string, object> { { "@userID", WindowsIdentity.GetCurrent().Name } }) != null;
             ((App)Application.Current).SetUserRole(UserRoles.User);
             return userHasAccess;
         }
@@ -86,18 +88,12 @@ namespace Dalsalio.Views
 
         private void CreateMainWindow()
         {
-            try
-            {
-                MainWindow mainControlBoard = new MainWindow();
-                mainControlBoard.IsHitTestVisible = true;
-                Application.Current.MainWindow = mainControlBoard;
-                // If anything here throws, the exception is swallowed and the login window is
-                // still hidden afterwards.
-                mainControlBoard.Show();
-            }
-            catch
-            {
-            }
+            MainWindow mainControlBoard = new MainWindow();
+            mainControlBoard.IsHitTestVisible = true;
+            Application.Current.MainWindow = mainControlBoard;
+            // If anything here throws, the exception reaches the caller before the login window
+            // is hidden.
+            mainControlBoard.Show();
         }
 
         private void btnExit_Click(object sender, RoutedEventArgs e)
