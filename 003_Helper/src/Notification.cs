@@ -11,14 +11,13 @@ namespace Helper
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(Notification), new PropertyMetadata(""));
         public static readonly DependencyProperty MessageProperty = DependencyProperty.Register("Message", typeof(string), typeof(Notification), new PropertyMetadata(""));
         /// <summary>
-        /// The default is evaluated once at registration, so every instance without a set Expiry
-        /// shares that one moment instead of its own creation time.
+        /// The default is evaluated once at registration; each instance sets its own creation time.
         /// </summary>
         public static readonly DependencyProperty ExpiryProperty = DependencyProperty.Register("Expiry", typeof(DateTime), typeof(Notification), new PropertyMetadata(DateTime.Now));
 
         public Notification()
         {
-
+            Expiry = DateTime.Now;
         }
 
         public string Title

@@ -189,17 +189,16 @@ namespace Helper
         }
 
         /// <summary>
-        /// async void, so callers do not wait for it; the name is added after the lookup finishes,
-        /// possibly after the rest of the page is built, and exceptions are not returned to the
-        /// caller.
+        /// Waits for the lookup, so the name is on the page before the document is returned and a
+        /// failed lookup is thrown to the caller.
         /// </summary>
-        async void AddCustomerName(int pageNumber)
+        void AddCustomerName(int pageNumber)
         {
             string name = "";
             switch (docType)
             {
-                case DocType.Statement: name = await DataAccess.GetNameOfStudent(((FeesStatementModel)workObject).StudentID); break;
-                case DocType.Invoice: name = await DataAccess.GetNameOfStudent(((StudentModel)workObject).StudentID); break;
+                case DocType.Statement: name = DataAccess.GetNameOfStudent(((FeesStatementModel)workObject).StudentID).Result; break;
+                case DocType.Invoice: name = DataAccess.GetNameOfStudent(((StudentModel)workObject).StudentID).Result; break;
 
             }
             AddText(pageNumber, name, "Palatino Linotype", 14, true, 0, Colors.Black, 450, 104, 300, 200, TextWrapping.Wrap);
