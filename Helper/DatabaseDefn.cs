@@ -36,9 +36,9 @@ namespace Helper
         {
             if (string.IsNullOrWhiteSpace(path))
                 path = Properties.Settings.Default.DBNewSchemaFilePath;
-            XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
+            XmlSerializer serializer = new XmlSerializer(typeof(DatabaseDefn));
             FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
-            x.Serialize(stream, this);
+            serializer.Serialize(stream, this);
             stream.Flush();
             stream.Close();
         }
@@ -50,9 +50,9 @@ namespace Helper
         {
             try
             {
-                XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
+                XmlSerializer serializer = new XmlSerializer(typeof(DatabaseDefn));
                 FileStream stream = new FileStream(Properties.Settings.Default.DBDefaultDefnFilePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
-                x.Serialize(stream, this);
+                serializer.Serialize(stream, this);
                 stream.Flush();
                 stream.Close();
             }
@@ -65,9 +65,9 @@ namespace Helper
         {
             if (string.IsNullOrWhiteSpace(path))
                 path = Properties.Settings.Default.DBNewSchemaFilePath;
-            XmlSerializer x = new XmlSerializer(objectsType);
+            XmlSerializer serializer = new XmlSerializer(objectsType);
             FileStream stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
-            x.Serialize(stream, instanceOfObject);
+            serializer.Serialize(stream, instanceOfObject);
             stream.Flush();
             stream.Close();
         }
@@ -94,13 +94,11 @@ namespace Helper
         {
             try
             {
-                XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
+                XmlSerializer serializer = new XmlSerializer(typeof(DatabaseDefn));
 
                 using (FileStream fileStream = new FileStream(filename, FileMode.Open))
                 {
-                    DatabaseDefn dbDefnObject = (DatabaseDefn)x.Deserialize(CreateSafeXmlReader(fileStream));
-
-                    return dbDefnObject;
+                    return (DatabaseDefn)serializer.Deserialize(CreateSafeXmlReader(fileStream));
                 }
             }
             catch
@@ -112,10 +110,8 @@ namespace Helper
         {
             try
             {
-                XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
-                DatabaseDefn dbDefnObject = null;
-                dbDefnObject = (DatabaseDefn)x.Deserialize(CreateSafeXmlReader(newStream));
-                return dbDefnObject;
+                XmlSerializer serializer = new XmlSerializer(typeof(DatabaseDefn));
+                return (DatabaseDefn)serializer.Deserialize(CreateSafeXmlReader(newStream));
             }
             catch
             {
@@ -130,11 +126,8 @@ namespace Helper
         {
             try
             {
-                XmlSerializer x = new XmlSerializer(typeof(DatabaseDefn));
-                DatabaseDefn dbDefnObject = null;
-
-                dbDefnObject = (DatabaseDefn)x.Deserialize(xmlReader);
-                return dbDefnObject;
+                XmlSerializer serializer = new XmlSerializer(typeof(DatabaseDefn));
+                return (DatabaseDefn)serializer.Deserialize(xmlReader);
             }
             catch
             {
@@ -149,10 +142,10 @@ namespace Helper
         {
             try
             {
-                XmlSerializer x = new XmlSerializer(returntype);
+                XmlSerializer serializer = new XmlSerializer(returntype);
 
                 object obj = Activator.CreateInstance(returntype);
-                obj = x.Deserialize(xmlReader);
+                obj = serializer.Deserialize(xmlReader);
 
                 return obj;
             }
@@ -209,19 +202,19 @@ namespace Helper
                 "rowguid",
                 "ModifiedDate"
             };
-            bool flag = false;
+            bool isDefaultColumn = false;
             foreach (var col in allColumns)
             {
-                flag = false;
+                isDefaultColumn = false;
                 foreach (var def in defaultColumnNames)
                 {
                     if (col.ColumnName.ToUpper() == def.ToUpper())
                     {
-                        flag = true;
+                        isDefaultColumn = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!isDefaultColumn)
                 {
                     nonDefaultColumns.Add(col);
                 }
@@ -299,14 +292,14 @@ namespace Helper
         public static bool RecreateDatabase(DatabaseDefn ds)
         {
             string script = DatabaseScript.GetDBCreateScript(ds.NameOfDatabase);
-            string script1 = DatabaseScript.GetDropScript(ds.NameOfDatabase);
+            string dropScript = DatabaseScript.GetDropScript(ds.NameOfDatabase);
             bool returnValue = true;
             try
             {
                 // Each step runs only while every earlier step returned true; an exception stops
                 // the sequence and reports failure.
                 if (CheckDB())
-                    returnValue = returnValue && DataAccessHelper.ExecuteNonQuery(script1, false);
+                    returnValue = returnValue && DataAccessHelper.ExecuteNonQuery(dropScript, false);
                 returnValue = returnValue && DataAccessHelper.ExecuteNonQuery(script, false);
                 script = DatabaseScript.GetSchemasScript(ds.SchemasDefinition);
                 returnValue = returnValue && DataAccessHelper.ExecuteNonQuery(script, false);
@@ -417,8 +410,8 @@ namespace Helper
             {
                 // Loads the definition embedded as an application resource; the reader here has
                 // default settings, and any failure leaves an empty definition.
-                var m_stream = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Resources/DbDefn.xml")).Stream;
-                var xmlReader = XmlReader.Create(m_stream);
+                var resourceStream = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Resources/DbDefn.xml")).Stream;
+                var xmlReader = XmlReader.Create(resourceStream);
                 defaultDBDefn = DatabaseDefn.DeSerializeObject(xmlReader);
             }
             catch { }
@@ -441,34 +434,34 @@ namespace Helper
         private static void UpgradeTables(DatabaseDefn currentDefn, DatabaseDefn newDefn)
         {
             ObservableCollection<TableDefn> newTables = new ObservableCollection<TableDefn>();
-            bool flag = false;
+            bool tableExists = false;
             foreach (var newTable in newDefn.TablesDefinition)
             {
-                flag = false;
+                tableExists = false;
                 foreach (var currTable in currentDefn.TablesDefinition)
                 {
                     if (newTable.NameOfTable.ToUpperInvariant() == currTable.NameOfTable.ToUpperInvariant())
                     {
-                        flag = true;
-                        ObservableCollection<ColumnDefn> _newColumns = new ObservableCollection<ColumnDefn>();
+                        tableExists = true;
+                        ObservableCollection<ColumnDefn> newColumns = new ObservableCollection<ColumnDefn>();
                         foreach (var col in newTable.ColumnCollection)
                         {
-                            bool flag1 = false;
+                            bool columnExists = false;
                             foreach (var currCol in currTable.ColumnCollection)
                             {
                                 // Column matching is by name only, so a column whose type, length
                                 // or nullability changed is not counted as new.
                                 if (col.ColumnName.ToUpperInvariant() == currCol.ColumnName.ToUpperInvariant())
                                 {
-                                    flag1 = true;
+                                    columnExists = true;
                                 }
                             }
-                            if (!flag1)
+                            if (!columnExists)
                             {
-                                _newColumns.Add(col);
+                                newColumns.Add(col);
                             }
                         }
-                        if (_newColumns.Count > 0)
+                        if (newColumns.Count > 0)
                         {
                             string script = DatabaseScript.GetTablesAlterScript(currTable, newTable);
                             RegistryHelper.StoreTemp(script);
@@ -476,7 +469,7 @@ namespace Helper
                         }
                     }
                 }
-                if (!flag)
+                if (!tableExists)
                 {
                     newTables.Add(newTable);
                 }
@@ -499,18 +492,18 @@ namespace Helper
         private static void UpgradeSchemas(DatabaseDefn currentDefn, DatabaseDefn newDefn)
         {
             ObservableCollection<string> newSchemas = new ObservableCollection<string>();
-            bool flag = false;
+            bool schemaExists = false;
             foreach (var newSchema in newDefn.SchemasDefinition)
             {
-                flag = false;
+                schemaExists = false;
                 foreach (var currSchema in currentDefn.SchemasDefinition)
                 {
                     if (newSchema.ToUpperInvariant() == currSchema.ToUpperInvariant())
                     {
-                        flag = true;
+                        schemaExists = true;
                     }
                 }
-                if (!flag)
+                if (!schemaExists)
                 {
                     newSchemas.Add(newSchema);
                 }
@@ -549,8 +542,8 @@ namespace Helper
         /// </summary>
         public static bool CheckSQLInstalled()
         {
-            bool flag = false;
-            bool flag1 = false;
+            bool foundInNativeKey = false;
+            bool foundInWow64Key = false;
             RegistryView view = (Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
             if (Environment.Is64BitOperatingSystem)
             {
@@ -563,9 +556,9 @@ namespace Helper
 
                         // The loop only tests whether GetValueNames returned any entry; the first
                         // one found ends it.
-                        foreach (var ino in instanceNames)
+                        foreach (var instanceName in instanceNames)
                         {
-                            flag1 = true;
+                            foundInWow64Key = true;
                             break;
                         }
                     }
@@ -577,15 +570,15 @@ namespace Helper
                 if (instanceKey != null)
                 {
                     var instanceNames = instanceKey.GetValueNames();
-                    foreach (var ino in instanceNames)
+                    foreach (var instanceName in instanceNames)
                     {
-                        flag = true;
+                        foundInNativeKey = true;
                         break;
                     }
                 }
-                if (!flag)
+                if (!foundInNativeKey)
                 {
-                    return flag1;
+                    return foundInWow64Key;
                 }
                 return true;
             }
@@ -596,8 +589,8 @@ namespace Helper
         /// </summary>
         public static bool CheckInstanceInstalled()
         {
-            bool flag = false;
-            bool flag1 = false;
+            bool foundInNativeKey = false;
+            bool foundInWow64Key = false;
             RegistryView view = (Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
             if (Environment.Is64BitOperatingSystem)
             {
@@ -607,11 +600,11 @@ namespace Helper
                     if (instanceKey != null)
                     {
                         var instanceNames = instanceKey.GetValueNames();
-                        foreach (var ino in instanceNames)
+                        foreach (var instanceName in instanceNames)
                         {
-                            if (ino.ToUpperInvariant() == "DALSALIO")
+                            if (instanceName.ToUpperInvariant() == "DALSALIO")
                             {
-                                flag1 = true;
+                                foundInWow64Key = true;
                                 break;
                             }
                         }
@@ -624,18 +617,18 @@ namespace Helper
                 if (instanceKey != null)
                 {
                     var instanceNames = instanceKey.GetValueNames();
-                    foreach (var ino in instanceNames)
+                    foreach (var instanceName in instanceNames)
                     {
-                        if (ino.ToUpperInvariant() == "DALSALIO")
+                        if (instanceName.ToUpperInvariant() == "DALSALIO")
                         {
-                            flag = true;
+                            foundInNativeKey = true;
                             break;
                         }
                     }
                 }
-                if (!flag)
+                if (!foundInNativeKey)
                 {
-                    return flag1;
+                    return foundInWow64Key;
                 }
                 return true;
             }
