@@ -294,11 +294,11 @@ namespace Helper
 
             for (int itemIndex = startItem; itemIndex < endItem; itemIndex++)
             {
-                AddTransctionItem(pageNumber, itemIndex);
+                AddTransactionItem(pageNumber, itemIndex);
             }
         }
 
-        void AddTransctionItem(int pageNumber, int itemIndex)
+        void AddTransactionItem(int pageNumber, int itemIndex)
         {
             // Index 0 is printed as the balance brought forward row, with dashes in the date and
             // reference columns.
@@ -346,10 +346,8 @@ namespace Helper
                 }
                 AddText(pageNumber, ((FeesStatementModel)workObject).Transactions[itemIndex].DateOfTransaction.ToString("dd - MMM - yyyy"), 12, 26, GetYPositionFromIndex(pageNumber, itemIndex));
                 AddText(pageNumber, ((FeesStatementModel)workObject).Transactions[itemIndex].Description.ToString(), 12, 300, GetYPositionFromIndex(pageNumber, itemIndex));
-                // Casting to int compares with the enum's first member, while the credit test
-                // below uses the named member; a type matching neither prints no amount or
-                // reference.
-                if ((int)((FeesStatementModel)workObject).Transactions[itemIndex].TransactionType == 0)
+                // A type that is neither debit nor credit prints no amount or reference.
+                if (((FeesStatementModel)workObject).Transactions[itemIndex].TransactionType == TransactionTypes.Debit)
                 {
                     //dbt
                     AddText(pageNumber, ((FeesStatementModel)workObject).Transactions[itemIndex].TransactionAmt.ToString("N2"), 12, 506, GetYPositionFromIndex(pageNumber, itemIndex));
