@@ -98,7 +98,7 @@ namespace Helper
             if (target == null)
                 return null;
 
-            ObjectPermission that = (ObjectPermission)this.VerifyTypeMatch(target);
+            ObjectPermission that = this.VerifyTypeMatch(target);
 
             UserRoles min = (UserRoles)Math.Min((int)this.CurrentRole, (int)that.CurrentRole);
             // The intersection keeps the lower role. If that is None, nothing is shared and null
@@ -113,7 +113,7 @@ namespace Helper
             if (target == null)
                 return this.Copy();
 
-            ObjectPermission that = (ObjectPermission)this.VerifyTypeMatch(target);
+            ObjectPermission that = this.VerifyTypeMatch(target);
 
             // The union keeps the higher role, so combining roles with values 1 and 3 yields 3.
             return this.Clone((UserRoles)Math.Max((int)this.CurrentRole, (int)that.CurrentRole));
@@ -124,8 +124,7 @@ namespace Helper
         /// </summary>
         public override void FromXml(SecurityElement e)
         {
-            String a = e.Attribute("Name");
-            securableObjectName = (a == null ? null : a);
+            securableObjectName = e.Attribute("Name");
         }
         public override SecurityElement ToXml()
         {
