@@ -134,13 +134,11 @@ namespace Helper
         }
         public static string GetDefaultScript()
         {
-            var defaultScript = GetScript(DatabaseDefn.GetDefaultDBDefn());
-            return defaultScript;
+            return GetScript(DatabaseDefn.GetDefaultDBDefn());
         }
         public static string GetCurrentScript()
         {
-            var currentScript = GetScript(DatabaseDefn.GetCurrentDBDefn());
-            return currentScript;
+            return GetScript(DatabaseDefn.GetCurrentDBDefn());
         }
         internal static string GetObjectsScript(ObservableCollection<ObjectDefn> objCollection)
         {

@@ -1,4 +1,3 @@
-using Helper.Properties;
 namespace Helper
 {
     public class DbUtilities
@@ -8,8 +7,7 @@ namespace Helper
         /// </summary>
         public static bool ValidateWindowsUser()
         {
-            var state = DataAccessHelper.ExecuteNonQuery("");
-            return state;
+            return DataAccessHelper.ExecuteNonQuery("");
         }
     }
 }

@@ -46,8 +46,7 @@ namespace Helper
             // written visual.
             visualsToXpsDocument.EndBatchWrite();
             // The sequence loads its pages from the package when read, so the document stays open.
-            System.Windows.Documents.FixedDocumentSequence fixedDocumentSequence = xpsDocument.GetFixedDocumentSequence();
-            return fixedDocumentSequence;
+            return xpsDocument.GetFixedDocumentSequence();
         }
 
     }

@@ -24,12 +24,8 @@ namespace Helper
             // Text is encoded as UTF-16 before hashing, so a UTF-8 hash of the same text would not
             // match. SHA-512 always returns 64 bytes.
             byte[] byteData = System.Text.Encoding.Unicode.GetBytes(targetString);
-            byte[] result;
-            
             SHA512 shaM = new SHA512Managed();
-            result = shaM.ComputeHash(byteData);
-
-            return result;
+            return shaM.ComputeHash(byteData);
         }
         /// <summary>
         /// Unencrypts data for the current user only.

@@ -24,7 +24,7 @@ namespace Dalsalio.ViewModels
 
             // Falls back to a new SchoolModel when no school has been saved yet, so the page
             // always has an object to bind to.
-            School = Helper.Properties.Settings.Default.School != null ? Helper.Properties.Settings.Default.School : new SchoolModel();
+            School = Settings.Default.School ?? new SchoolModel();
         }
 
         protected override void CreateCommands()
@@ -33,9 +33,9 @@ namespace Dalsalio.ViewModels
             {
                 // Stores the same instance the page edits, so changes made through bindings are
                 // what gets persisted.
-                Helper.Properties.Settings.Default.School = School;
+                Settings.Default.School = School;
                 // Without Save the assignment lives only in memory for this run.
-                Helper.Properties.Settings.Default.Save();
+                Settings.Default.Save();
             },
             (o) =>
             {

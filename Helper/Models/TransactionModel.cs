@@ -12,7 +12,7 @@ namespace Helper.Models
         {
             TransactionID = 0;
             TransactionType = TransactionTypes.All;
-            DateOfTransaction = DateTime.Now; ;
+            DateOfTransaction = DateTime.Now;
             Description = "";
             TransactionAmt = 0;
         }
@@ -25,7 +25,7 @@ namespace Helper.Models
             TransactionAmt    = transactionAmt;
         }
 
-        //@from bbf
+        // The balance brought forward.
         public TransactionModel(decimal bbf)
         {
             TransactionID = 0;
