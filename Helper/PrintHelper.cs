@@ -20,6 +20,7 @@ namespace Helper
         int entriesPerPage;
         object workObject;
         int startYIndex;
+        string customerName;
 
         /// <summary>
         /// Builds the whole statement at construction; page count must be set before templates are
@@ -190,18 +191,21 @@ namespace Helper
 
         /// <summary>
         /// Waits for the lookup, so the name is on the page before the document is returned and a
-        /// failed lookup is thrown to the caller.
+        /// failed lookup is thrown to the caller. The name found for the first page serves the rest.
         /// </summary>
         void AddCustomerName(int pageNumber)
         {
-            string name = "";
-            switch (docType)
+            if (customerName == null)
             {
-                case DocType.Statement: name = DataAccess.GetNameOfStudent(((FeesStatementModel)workObject).StudentID).Result; break;
-                case DocType.Invoice: name = DataAccess.GetNameOfStudent(((StudentModel)workObject).StudentID).Result; break;
+                customerName = "";
+                switch (docType)
+                {
+                    case DocType.Statement: customerName = DataAccess.GetNameOfStudent(((FeesStatementModel)workObject).StudentID).Result; break;
+                    case DocType.Invoice: customerName = DataAccess.GetNameOfStudent(((StudentModel)workObject).StudentID).Result; break;
 
+                }
             }
-            AddText(pageNumber, name, "Palatino Linotype", 14, true, 0, Colors.Black, 450, 104, 300, 200, TextWrapping.Wrap);
+            AddText(pageNumber, customerName, "Palatino Linotype", 14, true, 0, Colors.Black, 450, 104, 300, 200, TextWrapping.Wrap);
             
         }
 
